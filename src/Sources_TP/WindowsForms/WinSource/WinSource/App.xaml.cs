@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WinSource
+{
+    public partial class App : Application
+    {
+    }
+}
