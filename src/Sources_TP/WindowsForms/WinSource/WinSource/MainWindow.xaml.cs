@@ -42,6 +42,7 @@ namespace WinSource
             media.LoadedBehavior = System.Windows.Controls.MediaState.Manual;
             media.Source = new System.Uri(@"D:\Test\IMG_0245.MOV");
             media.Play();
+            Status = true;
 
 
         }
@@ -90,10 +91,12 @@ namespace WinSource
             if(text=="Play")
             {
                 media.Play();
+                Status = true;
             }
             else
             {
                 media.Pause();
+                Status = false;
             }
 
         }
